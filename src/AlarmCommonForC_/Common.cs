@@ -7,6 +7,11 @@ namespace AlarmCommon
 {
     public class Common
     {
+        static Common()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         /// <summary>
         /// 计算时间差
         /// </summary>

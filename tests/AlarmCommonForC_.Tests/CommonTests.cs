@@ -115,6 +115,16 @@ namespace AlarmCommonForC_.Tests
         }
 
         [Fact]
+        public void GbkText()
+        {
+            Assert.Equal("A3C1A3B1D6D0CEC4", Common.ConverToGBK("A1中文"));
+            Assert.Equal("报警", Common.GBKByteToUnicode(new byte[] { 0xB1, 0xA8, 0xBE, 0xAF }));
+            Assert.Equal("中文", Common.GBKByteToUnicode(new byte[] { 0x41, 0xD6, 0xD0, 0xCE, 0xC4 }, 1, 4));
+            Assert.Equal("报警", Common.gb2312_utf8("报警"));
+            Assert.Equal("报警", Common.utf8_gb2312("报警"));
+        }
+
+        [Fact]
         public void DeviceNumberFromPacketHeader()
         {
             byte[] head = new byte[11];
