@@ -752,13 +752,13 @@ namespace AlarmCommon
         public static ulong ByteToValue(Byte[] byteTemp, int index, int ilen)
         {
             UInt64 ulongRet = 0;
-            Byte[] byteTemp2 = new Byte[ilen];
+            Byte[] byteTemp2 = new Byte[8];
             for (int i = 0; i < ilen; i++)
             {
-                byteTemp2[i] = byteTemp[index + i];
+                byteTemp2[8 - ilen + i] = byteTemp[index + i];
             }
             Array.Reverse(byteTemp2);
-            ulongRet = BitConverter.ToUInt32(byteTemp2, 0);
+            ulongRet = BitConverter.ToUInt64(byteTemp2, 0);
             return ulongRet;
         }
 

@@ -52,6 +52,9 @@ namespace AlarmCommonForC_.Tests
             Assert.Equal(0x01020304, Common.ByteToInt(new byte[] { 4, 3, 2, 1 }));
             Assert.Equal((Int16)(-2), Common.ByteToshort(new byte[] { 0xFE, 0xFF }));
             Assert.Equal(new byte[] { 1, 2, 3 }, Common.ValueToByte(0x010203, 3));
+            Assert.Equal(258UL, Common.ByteToValue(Common.ValueToByte(258, 2), 0, 2));
+            Assert.Equal(66051UL, Common.ByteToValue(new byte[] { 9, 1, 2, 3 }, 1, 3));
+            Assert.Equal(4294967298UL, Common.ByteToValue(new byte[] { 0, 0, 0, 1, 0, 0, 0, 2 }, 0, 8));
         }
 
         [Fact]
