@@ -668,8 +668,7 @@ namespace AlarmCommon
             for (int i = 0; i < strSource.Length; i++)
             {
                 char2 = Microsoft.VisualBasic.Conversion.Hex(Microsoft.VisualBasic.Strings.AscW(strSource.Substring(i, 1)));
-                if (char2.Length == 2)
-                    char2 = "00" + char2;
+                char2 = char2.PadLeft(4, '0');
                 tmpStr += char2;
             }
 

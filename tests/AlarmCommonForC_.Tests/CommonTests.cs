@@ -128,6 +128,19 @@ namespace AlarmCommonForC_.Tests
         }
 
         [Fact]
+        public void Ucs2TextAndBytes()
+        {
+            byte[] alarm = Common.StringToUnicode("报警A");
+            Assert.Equal(new byte[] { 0x62, 0xA5, 0x8B, 0x66, 0x00, 0x41 }, alarm);
+            Assert.Equal("报警A", Common.UnicodeToString(alarm));
+            byte[] mixed = Common.StringToUnicode("a\nЖ");
+            Assert.Equal(new byte[] { 0x00, 0x61, 0x00, 0x0A, 0x04, 0x16 }, mixed);
+            Assert.Equal("a\nЖ", Common.UnicodeToString(mixed));
+            Assert.Null(Common.StringToUnicode(""));
+            Assert.Equal("", Common.UnicodeToString(null));
+        }
+
+        [Fact]
         public void DeviceNumberFromPacketHeader()
         {
             byte[] head = new byte[11];
