@@ -807,7 +807,7 @@ namespace AlarmCommon
                 for (i = 0; fraction != 0 && i < 23; i += 1)
                 {
                     fraction1 = fraction * 2;
-                    tempxstu = fraction1.ToString();
+                    tempxstu = Math.Floor(fraction1).ToString();
                     fraction2 = fraction2 + tempxstu.Substring(0, 1);
                     temp1 = Math.Floor(fraction1);
                     fraction = fraction1 - temp1;

@@ -141,6 +141,15 @@ namespace AlarmCommonForC_.Tests
         }
 
         [Fact]
+        public void CoordinatesAsFourByteFloat()
+        {
+            Assert.Equal(new byte[] { 0x46, 0x35, 0xB8, 0x00 }, Common.GetLogLat(116.5));
+            Assert.Equal(new byte[] { 0x45, 0x76, 0x90, 0x00 }, Common.GetLogLat(39.75));
+            Assert.Equal(new byte[] { 0xC6, 0x35, 0x7C, 0x00 }, Common.GetLogLat(-116.25));
+            Assert.Equal(new byte[] { 0, 0, 0, 0 }, Common.RealDtoB(0));
+        }
+
+        [Fact]
         public void DeviceNumberFromPacketHeader()
         {
             byte[] head = new byte[11];
