@@ -102,8 +102,10 @@ namespace AlarmCommon
             UInt32 dwEndian = 0;
 
 
-            Array.Reverse(m_data);
-            dwEndian = BitConverter.ToUInt32(m_data, 0);
+            Byte[] byteTemp = new Byte[4];
+            Array.Copy(m_data, byteTemp, 4);
+            Array.Reverse(byteTemp);
+            dwEndian = BitConverter.ToUInt32(byteTemp, 0);
             return dwEndian;
         }
 
@@ -117,8 +119,10 @@ namespace AlarmCommon
             UInt16 wEndian = 0;
 
 
-            Array.Reverse(m_data);
-            wEndian = BitConverter.ToUInt16(m_data, 0);
+            Byte[] byteTemp = new Byte[2];
+            Array.Copy(m_data, byteTemp, 2);
+            Array.Reverse(byteTemp);
+            wEndian = BitConverter.ToUInt16(byteTemp, 0);
             return wEndian;
         }
 
@@ -567,7 +571,8 @@ namespace AlarmCommon
                         System.Text.Encoding srcEncodgin = System.Text.Encoding.Unicode;
                         System.Text.Encoding dstEncoding = System.Text.Encoding.GetEncoding("gb2312");
                         ArrUTF = System.Text.Encoding.Convert(srcEncodgin, dstEncoding, ArrUTF);
-                        strResult = strResult + StrRight("00" + (ArrUTF[0]).ToString("X"), 2) + StrRight("00" + (ArrUTF[1]).ToString("X"), 2);
+                        for (int j = 0; j < ArrUTF.Length; j++)
+                            strResult = strResult + StrRight("00" + (ArrUTF[j]).ToString("X"), 2);
                     }
                 }
                 return strResult;
@@ -766,7 +771,7 @@ namespace AlarmCommon
             Byte[] byteTemp = new Byte[byteLen];
             for (int i = byteLen - 1; i > -1; i--)
             {
-                byteTemp[i] = Convert.ToByte(value % 256);
+                byteTemp[i] = Convert.ToByte(value & 0xFF);
                 value = value >> 8;
             }
             return byteTemp;

@@ -52,6 +52,7 @@ namespace AlarmCommonForC_.Tests
             Assert.Equal(0x01020304, Common.ByteToInt(new byte[] { 4, 3, 2, 1 }));
             Assert.Equal((Int16)(-2), Common.ByteToshort(new byte[] { 0xFE, 0xFF }));
             Assert.Equal(new byte[] { 1, 2, 3 }, Common.ValueToByte(0x010203, 3));
+            Assert.Equal(new byte[] { 0xFF, 0xFE }, Common.ValueToByte(-2, 2));
             Assert.Equal(258UL, Common.ByteToValue(Common.ValueToByte(258, 2), 0, 2));
             Assert.Equal(66051UL, Common.ByteToValue(new byte[] { 9, 1, 2, 3 }, 1, 3));
             Assert.Equal(4294967298UL, Common.ByteToValue(new byte[] { 0, 0, 0, 1, 0, 0, 0, 2 }, 0, 8));
@@ -121,6 +122,7 @@ namespace AlarmCommonForC_.Tests
         public void GbkText()
         {
             Assert.Equal("A3C1A3B1D6D0CEC4", Common.ConverToGBK("A1中文"));
+            Assert.Equal("A3C10AA3C2", Common.ConverToGBK("A\nB"));
             Assert.Equal("报警", Common.GBKByteToUnicode(new byte[] { 0xB1, 0xA8, 0xBE, 0xAF }));
             Assert.Equal("中文", Common.GBKByteToUnicode(new byte[] { 0x41, 0xD6, 0xD0, 0xCE, 0xC4 }, 1, 4));
             Assert.Equal("报警", Common.gb2312_utf8("报警"));
