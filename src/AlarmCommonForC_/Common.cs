@@ -102,10 +102,7 @@ namespace AlarmCommon
             UInt32 dwEndian = 0;
 
 
-            Byte[] byteTemp = new Byte[4];
-            Array.Copy(m_data, byteTemp, 4);
-            Array.Reverse(byteTemp);
-            dwEndian = BitConverter.ToUInt32(byteTemp, 0);
+            dwEndian = (UInt32)ByteToValue(m_data, 0, 4);
             return dwEndian;
         }
 
@@ -119,10 +116,7 @@ namespace AlarmCommon
             UInt16 wEndian = 0;
 
 
-            Byte[] byteTemp = new Byte[2];
-            Array.Copy(m_data, byteTemp, 2);
-            Array.Reverse(byteTemp);
-            wEndian = BitConverter.ToUInt16(byteTemp, 0);
+            wEndian = (UInt16)ByteToValue(m_data, 0, 2);
             return wEndian;
         }
 
