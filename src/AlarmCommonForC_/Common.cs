@@ -562,9 +562,9 @@ namespace AlarmCommon
                     else
                     {
                         byte[] ArrUTF = System.Text.Encoding.Unicode.GetBytes(arrChar);
-                        System.Text.Encoding srcEncodgin = System.Text.Encoding.Unicode;
+                        System.Text.Encoding srcEncoding = System.Text.Encoding.Unicode;
                         System.Text.Encoding dstEncoding = System.Text.Encoding.GetEncoding("gb2312");
-                        ArrUTF = System.Text.Encoding.Convert(srcEncodgin, dstEncoding, ArrUTF);
+                        ArrUTF = System.Text.Encoding.Convert(srcEncoding, dstEncoding, ArrUTF);
                         for (int j = 0; j < ArrUTF.Length; j++)
                             strResult = strResult + StrRight("00" + (ArrUTF[j]).ToString("X"), 2);
                     }
@@ -717,9 +717,9 @@ namespace AlarmCommon
         {
             string strRet = "";
             byte[] srcbyte;
-            System.Text.Encoding srcEncodgin = System.Text.Encoding.GetEncoding("gb2312");
+            System.Text.Encoding srcEncoding = System.Text.Encoding.GetEncoding("gb2312");
             System.Text.Encoding dstEncoding = System.Text.Encoding.Unicode;
-            srcbyte = System.Text.Encoding.Convert(srcEncodgin, dstEncoding, GbkByte);
+            srcbyte = System.Text.Encoding.Convert(srcEncoding, dstEncoding, GbkByte);
             strRet = System.Text.Encoding.Unicode.GetString(srcbyte);
             return strRet;
         }
@@ -735,9 +735,9 @@ namespace AlarmCommon
         {
             string strRet = "";
             byte[] srcbyte;
-            System.Text.Encoding srcEncodgin = System.Text.Encoding.GetEncoding("gb2312");
+            System.Text.Encoding srcEncoding = System.Text.Encoding.GetEncoding("gb2312");
             System.Text.Encoding dstEncoding = System.Text.Encoding.Unicode;
-            srcbyte = System.Text.Encoding.Convert(srcEncodgin, dstEncoding, GbkByte, idx, len);
+            srcbyte = System.Text.Encoding.Convert(srcEncoding, dstEncoding, GbkByte, idx, len);
 
             strRet = System.Text.Encoding.Unicode.GetString(srcbyte);
             return strRet;
