@@ -20,27 +20,27 @@ namespace AlarmCommon
         /// <returns></returns>
         public static int DateDiff(string TimeType, DateTime PreTime)
         {
-            int intHours = 0;
+            int intDiff = 0;
             TimeSpan ts1 = PreTime.Subtract(DateTime.Now).Duration();
 
             switch (TimeType)
             {
                 case "Hour":
-                    intHours = (int)ts1.TotalHours;
+                    intDiff = (int)ts1.TotalHours;
                     break;
                 case "Minute":
-                    intHours = (int)ts1.TotalMinutes;
+                    intDiff = (int)ts1.TotalMinutes;
                     break;
                 case "Second":
-                    intHours = (int)ts1.TotalSeconds;
+                    intDiff = (int)ts1.TotalSeconds;
                     break;
                 case "Milliseconds":
-                    intHours = (int)ts1.TotalMilliseconds;
+                    intDiff = (int)ts1.TotalMilliseconds;
                     break;
 
             }
 
-            return intHours;
+            return intDiff;
         }
 
         public static string bcd2Str(byte[] bytes, int startindex, int bcdlength)
