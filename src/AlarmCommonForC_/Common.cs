@@ -780,7 +780,7 @@ namespace AlarmCommon
         public static byte[] RealDtoB(double number)
         {
             double temp1, fraction, fraction1;
-            byte[] mybuy = new byte[4];
+            byte[] retByte = new byte[4];
             string temp = null, fraction2 = "", tempe, tempf2, tempk = "", tempxstu;
             int mytemp1, i = 1, digit;
             int e = 127;
@@ -788,10 +788,10 @@ namespace AlarmCommon
             string tempbit1, tempbit2, tempbit3, tempbit4;
             if (Math.Abs(number) == 0)
             {
-                mybuy[0] = 0;
-                mybuy[1] = 0;
-                mybuy[2] = 0;
-                mybuy[3] = 0;
+                retByte[0] = 0;
+                retByte[1] = 0;
+                retByte[2] = 0;
+                retByte[3] = 0;
             }
             else
             {
@@ -859,12 +859,12 @@ namespace AlarmCommon
                 tempbit2 = tempf.Substring(8, 8);
                 tempbit3 = tempf.Substring(16, 8);
                 tempbit4 = tempf.Substring(24, 8);
-                mybuy[0] = Convert.ToByte(tempbit1, 2);
-                mybuy[1] = Convert.ToByte(tempbit2, 2);
-                mybuy[2] = Convert.ToByte(tempbit3, 2);
-                mybuy[3] = Convert.ToByte(tempbit4, 2);
+                retByte[0] = Convert.ToByte(tempbit1, 2);
+                retByte[1] = Convert.ToByte(tempbit2, 2);
+                retByte[2] = Convert.ToByte(tempbit3, 2);
+                retByte[3] = Convert.ToByte(tempbit4, 2);
             }
-            return mybuy;
+            return retByte;
         }
 
         private static double XYDouble(double latlog)
