@@ -552,10 +552,10 @@ namespace AlarmCommon
             {
                 for (int i = 0; i < strSrc.Length; i++)
                 {
-                    arrChar[0] = (char)strSrc[i];
-                    if ((arrChar[0] >= (char)32) && (arrChar[0] <= (char)126))
+                    arrChar[0] = strSrc[i];
+                    if ((arrChar[0] >= 32) && (arrChar[0] <= 126))
                     {
-                        arrChar[0] = (char)((char)((int)arrChar[0]) + (int)128);
+                        arrChar[0] = (char)(arrChar[0] + 128);
                         byte[] ArrUTF = System.Text.Encoding.Unicode.GetBytes(arrChar);
                         strResult = strResult + "A3" + StrRight("00" + (ArrUTF[0]).ToString("X"), 2);
                     }
