@@ -99,11 +99,7 @@ namespace AlarmCommon
         /// <returns>The 4-byte value in host order</returns>
         public static UInt32 NetByteToInt(Byte[] m_data)
         {
-            UInt32 dwEndian = 0;
-
-
-            dwEndian = (UInt32)ByteToValue(m_data, 0, 4);
-            return dwEndian;
+            return (UInt32)ByteToValue(m_data, 0, 4);
         }
 
         /// <summary>
@@ -113,29 +109,17 @@ namespace AlarmCommon
         /// <returns>THe 2-byte value in host order</returns>
         public static UInt16 NetByteToshort(Byte[] m_data)
         {
-            UInt16 wEndian = 0;
-
-
-            wEndian = (UInt16)ByteToValue(m_data, 0, 2);
-            return wEndian;
+            return (UInt16)ByteToValue(m_data, 0, 2);
         }
 
         public static Int32 ByteToInt(Byte[] m_data)
         {
-            Int32 dwEndian = 0;
-
-            dwEndian = BitConverter.ToInt32(m_data, 0);
-            return dwEndian;
+            return BitConverter.ToInt32(m_data, 0);
         }
 
         public static Int16 ByteToshort(Byte[] m_data)
         {
-            Int16 wEndian = 0;
-
-
-
-            wEndian = BitConverter.ToInt16(m_data, 0);
-            return wEndian;
+            return BitConverter.ToInt16(m_data, 0);
         }
 
         public static String numToString(UInt16 iItem)
@@ -315,8 +299,7 @@ namespace AlarmCommon
         public static string ByteToStr(Byte[] byteTemp)
         {
             //将byte码流转换为str
-            string str = Encoding.ASCII.GetString(byteTemp);
-            return str;
+            return Encoding.ASCII.GetString(byteTemp);
         }
         /// <summary>
         /// 将byte转换为str
@@ -715,13 +698,11 @@ namespace AlarmCommon
         /// <returns></returns>
         public static string GBKByteToUnicode(byte[] GbkByte)
         {
-            string strRet = "";
             byte[] srcbyte;
             System.Text.Encoding srcEncoding = System.Text.Encoding.GetEncoding("gb2312");
             System.Text.Encoding dstEncoding = System.Text.Encoding.Unicode;
             srcbyte = System.Text.Encoding.Convert(srcEncoding, dstEncoding, GbkByte);
-            strRet = System.Text.Encoding.Unicode.GetString(srcbyte);
-            return strRet;
+            return System.Text.Encoding.Unicode.GetString(srcbyte);
         }
 
         /// <summary>
@@ -733,14 +714,12 @@ namespace AlarmCommon
         /// <returns></returns>
         public static string GBKByteToUnicode(byte[] GbkByte, int idx, int len)
         {
-            string strRet = "";
             byte[] srcbyte;
             System.Text.Encoding srcEncoding = System.Text.Encoding.GetEncoding("gb2312");
             System.Text.Encoding dstEncoding = System.Text.Encoding.Unicode;
             srcbyte = System.Text.Encoding.Convert(srcEncoding, dstEncoding, GbkByte, idx, len);
 
-            strRet = System.Text.Encoding.Unicode.GetString(srcbyte);
-            return strRet;
+            return System.Text.Encoding.Unicode.GetString(srcbyte);
         }
 
         #endregion
@@ -749,15 +728,13 @@ namespace AlarmCommon
 
         public static ulong ByteToValue(Byte[] byteTemp, int index, int ilen)
         {
-            UInt64 ulongRet = 0;
             Byte[] byteTemp2 = new Byte[8];
             for (int i = 0; i < ilen; i++)
             {
                 byteTemp2[8 - ilen + i] = byteTemp[index + i];
             }
             Array.Reverse(byteTemp2);
-            ulongRet = BitConverter.ToUInt64(byteTemp2, 0);
-            return ulongRet;
+            return BitConverter.ToUInt64(byteTemp2, 0);
         }
 
         public static Byte[] ValueToByte(int value, int byteLen)
@@ -882,8 +859,7 @@ namespace AlarmCommon
 
         public static byte[] StrToByte(string strTmp)
         {
-            byte[] bytestrTmp = Encoding.ASCII.GetBytes(strTmp);
-            return bytestrTmp;
+            return Encoding.ASCII.GetBytes(strTmp);
         }
 
 
