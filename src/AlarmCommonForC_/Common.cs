@@ -548,8 +548,7 @@ namespace AlarmCommon
                         System.Text.Encoding srcEncoding = System.Text.Encoding.Unicode;
                         System.Text.Encoding dstEncoding = System.Text.Encoding.GetEncoding("gb2312");
                         ArrUTF = System.Text.Encoding.Convert(srcEncoding, dstEncoding, ArrUTF);
-                        for (int j = 0; j < ArrUTF.Length; j++)
-                            strResult = strResult + StrRight("00" + (ArrUTF[j]).ToString("X"), 2);
+                        strResult = strResult + ByteToHexStr(ArrUTF, ArrUTF.Length);
                     }
                 }
                 return strResult;
